@@ -100,14 +100,16 @@ namespace DockingWindows
 		protected override void OnLoad (EventArgs e)
 		{
 			base.OnLoad (e);
-			// OnSizeChanged dereferences autoHideSplit, so a resize before load or outside an
-			// AutoHideSplit parent throws.
+			// OnSizeChanged lays nothing out until autoHideSplit is set, as in the resizes that
+			// InitializeComponent makes before the page has a parent.
 			autoHideSplit = this.Parent as AutoHideSplit;
 		}
 		
 		protected override void OnSizeChanged (EventArgs e)
 		{
 			base.OnSizeChanged (e);
+			if (autoHideSplit == null)
+				return;
 
 			DockingWindow dockingWindow = autoHideSplit.ActiveWindow;
 			if (dockingWindow == null)
