@@ -229,6 +229,9 @@ namespace DockingWindows
             DockingWindow dw = dockingWindow;
             CentralPanel cp = centralPanel;
             Close();
+            // Close parked the window in hideContainer; it leaves it again for the tabbed
+            // container.
+            cp.dockPanel.hideContainer.Remove(dw);
             cp.TabbedContainer.AddWindow(dw);
         }
 

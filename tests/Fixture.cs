@@ -9,8 +9,8 @@ namespace DockingWindows.Tests
 {
 	/// <summary>
 	/// A shown form with a DockPanel as a host sets it up: a tabbed container with two documents,
-	/// a dockable container with two windows docked left, and an auto-hide container on the right
-	/// strip.
+	/// a dockable container with two windows docked left, one with a window docked below the
+	/// documents, and an auto-hide container on the right strip.
 	/// </summary>
 	internal class Host : IDisposable
 	{
@@ -18,10 +18,11 @@ namespace DockingWindows.Tests
 		public DockPanel Panel = new DockPanel();
 		public TabbedContainer Tabbed = new TabbedContainer();
 		public DockableContainer Dockable = new DockableContainer();
+		public DockableContainer Output = new DockableContainer();
 		public AutoHideContainer AutoHide = new AutoHideContainer();
 		public DockingWindow Doc1 = Window("Doc1"), Doc2 = Window("Doc2");
 		public DockingWindow Tool1 = Window("Tool1"), Tool2 = Window("Tool2");
-		public DockingWindow Hidden1 = Window("Hidden1");
+		public DockingWindow Out1 = Window("Out1"), Hidden1 = Window("Hidden1");
 
 		public Host()
 		{
@@ -30,10 +31,14 @@ namespace DockingWindows.Tests
 			Dockable.DockToPrev = DockStyle.Left;
 			Dockable.Items.Add(Tool1);
 			Dockable.Items.Add(Tool2);
+			Output.DockToPrev = DockStyle.Bottom;
+			Output.PrevContainer = Tabbed;
+			Output.Items.Add(Out1);
 			AutoHide.DockToPrev = DockStyle.Right;
 			AutoHide.Items.Add(Hidden1);
 			Panel.Items.Add(Tabbed);
 			Panel.Items.Add(Dockable);
+			Panel.Items.Add(Output);
 			Panel.Items.Add(AutoHide);
 			Panel.Dock = DockStyle.Fill;
 			Form.StartPosition = FormStartPosition.Manual;
@@ -88,6 +93,21 @@ namespace DockingWindows.Tests
 			Pump();
 			menu.Items[name].PerformClick();
 			Pump();
+		}
+
+		/// <summary>
+		/// The tab of a window in the tab strip of its container.
+		/// </summary>
+		public static T TabOf<T>(Control strip, DockingWindow window) where T : Control
+		{
+			foreach (Control control in strip.Controls)
+			{
+				Tab tab = control as Tab;
+				DocTab docTab = control as DocTab;
+				if ((tab != null && tab.DockingWindow == window) || (docTab != null && docTab.DockingWindow == window))
+					return (T)control;
+			}
+			return null;
 		}
 
 		internal CentralPanel Central
