@@ -301,11 +301,11 @@ namespace DockingWindows {
 				cont = CreateDockableContainer();
 				cont.Name = win.Name + "Container";
 				cont.Items.Add(win);
-				HideActiveWindow(false);
+				HideActiveWindow(true);
 				centralPanel.AddContainer(cont, true);
 			}
 			else {
-				HideActiveWindow(false);
+				HideActiveWindow(true);
 				cont.AddWindow(win);
 			}
 		}
