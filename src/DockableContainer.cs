@@ -309,14 +309,10 @@ namespace DockingWindows
 			splitContainer.Panel2.Controls.Remove(c2);
 			// Reassembles the structure of the central panel
 			// If the remote child without Brothers use c2 = null
+			// The rest of the tree takes this place and keeps its own docking
 			if(c1 == this) {
 				if(c2 != null) {
 					parent.Controls.Add(c2);
-					
-					SplitContainer s = c2 as SplitContainer;
-					if(s != null) {
-						s.DockToPrev = splitContainer.DockToPrev;
-					}
 				}
 			// Otherwise swap parent and the elder bro
 			} else {

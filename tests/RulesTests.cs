@@ -56,6 +56,21 @@ namespace DockingWindows.Tests
 		}
 
 		[Fact]
+		public void ClosingTheRootContainerLeavesTheRestDockedAsBefore()
+		{
+			using (Host host = new Host())
+			{
+				host.Dockable.DockToPrev = DockStyle.Right;
+				Caption caption = host.Dockable.caption1;
+				Host.Raise(caption, "OnMouseUp", Host.Left(caption.Width - 10, 5));
+				Host.Raise(caption, "OnMouseUp", Host.Left(caption.Width - 10, 5));
+				Assert.Same(host.Tabbed.SplitContainer, host.Central.Controls[0]);
+				Assert.Equal(DockStyle.Left, host.Tabbed.DockToPrev);
+				Assert.Equal(DockStyle.Bottom, host.Output.DockToPrev);
+			}
+		}
+
+		[Fact]
 		public void WindowHiddenFromFloatingContainerComesBackFloatingWhereItWas()
 		{
 			using (Host host = new Host())
