@@ -160,35 +160,26 @@ namespace DockingWindows
                         {
                             return;
                         }
-                        if (!Visible)
-                        {
-                            // The picture is taken while nothing of the flyout is on the screen.
-                            autoHideSplitPanel1.backImage = CaptureBackground();
-                            autoHideSplitPanel1.Bounds = ClientRectangle;
-                            PageThickness = 0;
-                            Visible = true;
-                            BringToFront();
-                        }
                         slideTarget = FullThickness;
                         slideStep = Math.Max(slideTarget / SlideSteps, 1);
                         if (value == AutoHideState.ShowImmediately)
                         {
                             timer1.Enabled = false;
+                            Open();
                             PageThickness = slideTarget;
                         }
                         else
                         {
+                            // A slide opens the flyout on its first step, once whatever the call
+                            // came from, such as a menu, has left the screen.
                             timer1.Enabled = true;
                         }
                         break;
                     case AutoHideState.Hide:
                         timer2.Enabled = false;
-                        if (Visible)
-                        {
-                            slideTarget = 0;
-                            slideStep = Math.Max(PageThickness / SlideSteps, 1);
-                            timer1.Enabled = true;
-                        }
+                        slideTarget = 0;
+                        slideStep = Math.Max(PageThickness / SlideSteps, 1);
+                        timer1.Enabled = Visible;
                         break;
                     case AutoHideState.HideImmediately:
                         timer1.Enabled = false;
@@ -241,6 +232,22 @@ namespace DockingWindows
             }
         }
 
+        /// <summary>
+        /// Shows the flyout with its page closed, over a picture of the area under it.
+        /// </summary>
+        private void Open()
+        {
+            if (Visible)
+            {
+                return;
+            }
+            autoHideSplitPanel1.backImage = CaptureBackground();
+            autoHideSplitPanel1.Bounds = ClientRectangle;
+            PageThickness = 0;
+            Visible = true;
+            BringToFront();
+        }
+
         private Bitmap CaptureBackground()
         {
             Rectangle rect = Parent.RectangleToScreen(Bounds);
@@ -248,14 +255,28 @@ namespace DockingWindows
             {
                 return null;
             }
-            // Whatever the last hidden flyout left on the screen is painted over first.
-            Parent.Refresh();
+            // The controls under the flyout paint themselves now, over whatever a flyout or menu
+            // that has just closed left on the screen.
+            Parent.Invalidate(true);
+            UpdateAll(Parent);
             Bitmap bitmap = new Bitmap(rect.Width, rect.Height);
             using (Graphics g = Graphics.FromImage(bitmap))
             {
                 g.CopyFromScreen(rect.Location, Point.Empty, rect.Size);
             }
             return bitmap;
+        }
+
+        private static void UpdateAll(Control control)
+        {
+            control.Update();
+            foreach (Control child in control.Controls)
+            {
+                if (child.Visible)
+                {
+                    UpdateAll(child);
+                }
+            }
         }
 
         /// <summary>
@@ -379,6 +400,7 @@ namespace DockingWindows
 
         private void timer1_Tick(object sender, EventArgs e)
         {
+            Open();
             int thickness = PageThickness;
             if (thickness < slideTarget)
             {
