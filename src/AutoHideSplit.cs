@@ -53,6 +53,7 @@ namespace DockingWindows
             this.splitter1.Size = new System.Drawing.Size(4, 150);
             this.splitter1.TabStop = false;
             this.splitter1.SplitterMoving += new SplitterEventHandler(this.splitter1_SplitterMoving);
+            this.splitter1.SplitterMoved += new SplitterEventHandler(this.splitter1_SplitterMoved);
             // 
             // autoHideSplitPanel1
             // 
@@ -435,6 +436,12 @@ namespace DockingWindows
         {
             // The window fills the page as the splitter resizes it, and so keeps the new size.
             autoHidePage1.isSplitterMoving = true;
+        }
+
+        private void splitter1_SplitterMoved(object sender, SplitterEventArgs e)
+        {
+            // A drag that ends where it began resizes nothing, and leaves no flag behind.
+            autoHidePage1.isSplitterMoving = false;
         }
 
         private void autoHideSplitPanel1_Click(object sender, EventArgs e)
