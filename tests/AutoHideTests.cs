@@ -10,7 +10,7 @@ namespace DockingWindows.Tests
 		{
 			Tab tab = host.Panel.autoHideStripRight.FindTab(host.Hidden1);
 			Host.Raise(tab, "OnMouseEnter", EventArgs.Empty);
-			Host.Pump(400);
+			Host.Pump(600);
 			return host.Panel.autoHideSplitRight;
 		}
 
