@@ -137,6 +137,8 @@ namespace DockingWindows
             autoHideStrip = strip;
             autoHidePage1.Dock = strip.Dock;
             splitter1.Dock = strip.Dock;
+            // Docking stretches the splitter along the side; across it, it stays 4 thick.
+            splitter1.Size = new System.Drawing.Size(4, 4);
             if (strip.Dock == DockStyle.Top || strip.Dock == DockStyle.Bottom)
             {
                 splitter1.Cursor = Settings.SplitvCursor;
@@ -241,6 +243,10 @@ namespace DockingWindows
             if (Visible)
             {
                 return;
+            }
+            if (autoHideSplitPanel1.backImage != null)
+            {
+                autoHideSplitPanel1.backImage.Dispose();
             }
             autoHideSplitPanel1.backImage = CaptureBackground();
             autoHideSplitPanel1.Bounds = ClientRectangle;

@@ -35,6 +35,27 @@ namespace DockingWindows.Tests
 		}
 
 		[Fact]
+		public void BottomFlyoutHoldsWindowAndCaptionAboveItsSplitter()
+		{
+			using (Host host = new Host())
+			{
+				Caption caption = host.Output.caption1;
+				Host.Raise(caption, "OnMouseUp", Host.Left(caption.Width - 30, 5));
+				Host.Pump(400);
+				Host.Raise(host.Panel.autoHideStripBottom.FindTab(host.Out1), "OnMouseEnter", EventArgs.Empty);
+				Host.Pump(600);
+				AutoHideSplit split = host.Panel.autoHideSplitBottom;
+				AutoHidePage page = split.autoHidePage1;
+				Assert.True(split.Visible);
+				Assert.Equal(host.Out1.Height + Settings.DockingWindowCaptionHeight, page.Height);
+				Assert.Equal(split.Height, page.Bottom);
+				Assert.Equal(Settings.DockingWindowCaptionHeight, host.Out1.Top);
+				Assert.Equal(split.Width, host.Out1.Width);
+				Assert.Equal(page.Top, split.Controls[0].Bottom);
+			}
+		}
+
+		[Fact]
 		public void CloseButtonHidesWindowAndShowDockingWindowPutsItBackOnStrip()
 		{
 			using (Host host = new Host())
