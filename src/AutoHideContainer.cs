@@ -151,7 +151,10 @@ namespace DockingWindows
 			DockStyle AhStripDock = autoHideStrip.Dock;
 
 			// Fill rebuilds every tab from windowSet, so the old map and tab controls are dropped
-			// first; otherwise dockingPages.Add would throw on a window already present.
+			// first, the tabs disposed; otherwise dockingPages.Add would throw on a window already
+			// present.
+			foreach (Tab oldTab in dockingPages.Values)
+				oldTab.Dispose();
 			dockingPages.Clear();
 			this.Controls.Clear();
 
@@ -352,6 +355,7 @@ namespace DockingWindows
 			Tab tab = dockingPages[window];
 
 			this.Controls.Remove (tab);
+			tab.Dispose ();
 			dockingPages.Remove (window);
 			windowSet.Remove (window);
 

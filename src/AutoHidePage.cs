@@ -69,10 +69,9 @@ namespace DockingWindows
 			
 			public override void Add(Control value)
 			{
-				// An exact type match is required, so subclasses of DockingWindow or Caption are
-				// rejected as well.
-				if (value.GetType() != typeof(DockingWindow) &&
-					value.GetType() != typeof(Caption))
+				// Subclasses of DockingWindow are accepted as well.
+				if (!(value is DockingWindow) &&
+					!(value is Caption))
 				{
 					throw new ArgumentException ("value must be of type DockingWindow or Caption.", "value");
 				}
@@ -86,8 +85,8 @@ namespace DockingWindows
 				// collection unchanged.
 				foreach (Control control in controls)
 				{
-					if (control.GetType() != typeof(DockingWindow) &&
-						control.GetType() != typeof(Caption))
+					if (!(control is DockingWindow) &&
+						!(control is Caption))
 					{
 						throw new ArgumentException ("value must be of type array of DockingWindow or Caption.", "controls");
 					}

@@ -988,10 +988,10 @@ namespace DockingWindows
 			{
 				Rectangle rect = new Rectangle(this.Width + closeButtonOffset.X - captionTextIndent + frameThickness,
 					closeButtonOffset.Y - frameThickness, closeButtonSize.Width, closeButtonSize.Height);
-				if (rect.Contains(e.Location))
+				if (e.Button == MouseButtons.Left && rect.Contains(e.Location))
 				{
-					// A click completed over the close button hides every window of the floating
-					// container.
+					// A left click completed over the close button hides every window of the
+					// floating container.
 					this.dockableContainer.HideAll(false);
 				}
 			}
@@ -1464,6 +1464,14 @@ namespace DockingWindows
 				this.closeButtonState == CaptionButtonState.InactiveFocused)
 				strTooltip = Settings.closeText;
 			this.toolTip1.SetToolTip(this, strTooltip);
+		}
+
+		// The static event would otherwise keep a disposed caption alive and updating its menu.
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+				Settings.LanguageChanged -= new EventHandler(Settings_LanguageChanged);
+			base.Dispose(disposing);
 		}
 
 		// обработчик события смены язков

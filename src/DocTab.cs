@@ -124,6 +124,8 @@ namespace DockingWindows
             }
             // Text is skipped when the control is too short for a line in the chosen font.
             if(strFnt.Height <= strRect.Height) graph.DrawString(Text, strFnt, SystemBrushes.ControlText, strRect, TextFormat);
+            // The bold font was made for this paint only.
+            if (isChecked) strFnt.Dispose();
             Pen pn = SystemPens.GrayText;
             Brush bsh = SystemBrushes.GrayText;
             if (isChecked)

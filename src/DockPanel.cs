@@ -527,13 +527,14 @@ namespace DockingWindows
 		}
 
 		/// <summary>
-		/// A one-shot timer: it disables itself on the first tick. Every call to
+		/// A one-shot timer: it disables and disposes itself on the first tick. Every call to
 		/// AddContainerToStrip creates its own timer.
 		/// </summary>
 		private void timer_Tick(object sender, EventArgs e)
 		{
 			System.Windows.Forms.Timer timer = sender as Timer; 
 			timer.Enabled = false;
+			timer.Dispose();
 			if (this.hideSplit != null)
 			{
 				this.hideSplit.STATE = AutoHideState.Hide;

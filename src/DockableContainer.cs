@@ -31,8 +31,8 @@ namespace DockingWindows
 
 		// Initialization
 		internal	override	void	Fill() {
-			// Rebuilds all tabs from windowSet. Event handlers are added again on every call, so a
-			// window kept across calls is subscribed more than once.
+			// Rebuilds all tabs from windowSet. A window kept across calls has its focus handlers
+			// removed before they are added again, so it is subscribed once.
 			pagesPanel.Controls.Clear();
 			tabsPanel.Controls.Clear();
 			dockingPages.Clear();
@@ -51,6 +51,8 @@ namespace DockingWindows
 				tabPage.MouseMove		+= new MouseEventHandler(tab_MouseMove);
 				tabPage.MouseDoubleClick+= new MouseEventHandler(tab_MouseDoubleClick);
 				tabPage.ContextMenuStrip	= caption1.contextMenuStrip1;
+				window.GotFocus			-= new EventHandler(page_GotFocus);
+				window.LostFocus		-= new EventHandler(page_LostFocus);
 				window.GotFocus			+= new EventHandler(page_GotFocus);
 				window.LostFocus		+= new EventHandler(page_LostFocus);
 			}
@@ -305,7 +307,9 @@ namespace DockingWindows
 			}
 			// The split container is detached first so its children can be reparented without
 			// being re-laid out inside it.
-			parent.Controls.Remove(splitContainer);
+			if(parent != null) {
+				parent.Controls.Remove(splitContainer);
+			}
 			splitContainer.Panel2.Controls.Remove(c2);
 			// Reassembles the structure of the central panel
 			// If the remote child without Brothers use c2 = null
@@ -460,7 +464,7 @@ namespace DockingWindows
 						case PointersForm.DockPointer.Caption:
 							// Center and Caption merge the pages into the target at the hovered
 							// tab position and drop this container from the panel. If the target
-							// is not a DockableContainer, nothing happens.
+							// is not a DockableContainer, the container floats on where it was.
 							if(container as DockableContainer != null) {
 								DockableContainer dockable = (DockableContainer)container;
 								//Remove from panel
@@ -475,6 +479,9 @@ namespace DockingWindows
 								dockable.Fill();
 								dockable.AdjustBounds();
 								dockable.CheckedPage = (DockingWindow)dockable.Items[0];
+							} else {
+								dform.DockableContainer = this;
+								dform.Show(centralPanel);
 							}
 							break;
 					}
@@ -506,6 +513,8 @@ namespace DockingWindows
 
 			// Remove closed window
 			windowSet.Remove(window);
+			window.GotFocus			-= new EventHandler(page_GotFocus);
+			window.LostFocus		-= new EventHandler(page_LostFocus);
 
 			// Записываем в HideWindowInfo состояние контейнера
 			// For floating remove from the heap call form.Close
@@ -662,8 +671,7 @@ namespace DockingWindows
 				auto.ActiveWindow  = window;
 				auto.STATE		   = AutoHideState.Show;
 				// The auto-hide window is shown briefly and then hidden after 100 ms by
-				// timer_Tick. A new timer is created on each call and only disabled, never
-				// disposed.
+				// timer_Tick. A new timer is created on each call and disposed on its tick.
 				autoHideTemp	   = auto;
 				Timer timer		   = new Timer();
 				timer.Interval	   = 100;
@@ -675,6 +683,7 @@ namespace DockingWindows
 		private		void	timer_Tick(object sender, EventArgs e) {
 			Timer  timer		  = sender as Timer;
 			timer.Enabled		  = false;
+			timer.Dispose();
 			if(autoHideTemp != null) {
 				autoHideTemp.STATE= AutoHideState.Hide;
 			}

@@ -349,6 +349,7 @@ namespace DockingWindows
 
 		protected override void OnMouseMove(MouseEventArgs e)
 		{
+			base.OnMouseMove(e);
 			// The button rectangle is rebuilt on every event from the current width, so it follows
 			// resizing. The close element is reset to Normal first, so it only shows Hot while the
 			// pointer is over the button with no mouse button pressed.
@@ -357,11 +358,12 @@ namespace DockingWindows
 			if ((e.Button == MouseButtons.None) && button.Contains(e.Location))
 			{
 				this.CloseElement = VisualStyleElement.Window.SmallCloseButton.Hot;
-				Invalidate(button);
 			}
+			Invalidate(button);
 		}
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
+			base.OnMouseDown(e);
 			Rectangle button = new Rectangle(this.Width + closeButtonOffset.X - captionTextIndent, closeButtonOffset.Y, closeButtonSize.Width, closeButtonSize.Height);
 			this.CloseElement = VisualStyleElement.Window.SmallCloseButton.Normal;
 			if ((e.Button == MouseButtons.Left) && button.Contains(e.Location))
@@ -372,14 +374,16 @@ namespace DockingWindows
 		}
 		protected override void OnMouseLeave(EventArgs e)
 		{
+			base.OnMouseLeave(e);
 			Rectangle button = new Rectangle(this.Width + closeButtonOffset.X - captionTextIndent, closeButtonOffset.Y, closeButtonSize.Width, closeButtonSize.Height);
 			this.CloseElement = VisualStyleElement.Window.SmallCloseButton.Normal;
 			Invalidate(button);
 		}
 		protected override void OnMouseClick(MouseEventArgs e)
 		{
+			base.OnMouseClick(e);
 			Rectangle button = new Rectangle(this.Width + closeButtonOffset.X - captionTextIndent, closeButtonOffset.Y, closeButtonSize.Width, closeButtonSize.Height);
-			if ( button.Contains(e.Location) )
+			if ( (e.Button == MouseButtons.Left) && button.Contains(e.Location) )
 			{
 				Close();
 			}

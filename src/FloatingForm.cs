@@ -174,12 +174,16 @@ namespace DockingWindows
                         {
                             // lParam holds screen coordinates, with x in the low word and y in the
                             // high word. For 13107300 (200 * 65536 + 100), x is 100 and y is 200.
+                            // Each word is signed, so monitors left of or above the primary one
+                            // give negative coordinates.
                             long lparam = (long)m.LParam;
-                            int x = (int)(lparam % 65536);
-                            int y = (int)((lparam - x) / 65536);
+                            int x = (short)(lparam & 0xFFFF);
+                            int y = (short)((lparam >> 16) & 0xFFFF);
                             Point p = new Point(x, y);
 
                             contextMenuStrip1.Show(p);
+                            // The default handling would open the system menu as well.
+                            return;
                         }
                         break;
                     }
@@ -188,7 +192,7 @@ namespace DockingWindows
             }
             #endregion
 
-            // Runs for every message, including the release that opened the menu.
+            // Every message that did not return above gets the default handling.
             base.WndProc(ref m);
         }
 
@@ -211,6 +215,8 @@ namespace DockingWindows
         {
             DockingWindow dw = dockingWindow;
             DockPanel dp = centralPanel.dockPanel;
+            // Close resets Name, so the window's name is kept for the new container.
+            string name = Name;
             AutoHideContainer ahc;
             Close();
             // Close parked the window in hideContainer. It is taken out again because it now goes
@@ -219,7 +225,7 @@ namespace DockingWindows
             ahc = new AutoHideContainer();
             ahc.DockToPrev = DockStyle.Left;
             ahc.PrevContainer = null;
-            ahc.Name = Name;
+            ahc.Name = name;
             ahc.Items.Add(dw);
             dp.AddContainerToStrip(dp.autoHideStripLeft, ahc, dw);
         }
@@ -304,6 +310,11 @@ namespace DockingWindows
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            // A closed form leaves the static event, which would otherwise keep it alive.
+            if (disposing)
+            {
+                Settings.LanguageChanged -= new EventHandler(Settings_LanguageChanged);
             }
             base.Dispose(disposing);
         }

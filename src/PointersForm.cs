@@ -125,6 +125,8 @@ namespace DockingWindows
 
             Bounds = Rectangle.Empty;
             Containers.Clear();
+            // The container under the cursor is found anew, so its tabs are rebuilt for this drag.
+            mouseContainer = null;
             ScanControl(centralpanel);
 
             // One preview tab per item of the dragged container; Update reads dockableTabs[0], so
@@ -503,14 +505,23 @@ namespace DockingWindows
                         full_redraw = true;
                 }
             }
+            else if (activePointer != DockPointer.None)
+            {
+                // Outside the central panel no pointer is active, so a release there docks nothing.
+                activePointer = DockPointer.None;
+                Controls.Clear();
+                Invalidate();
+            }
             
             if (rtMouseCont != oldMouseContRect || new_rect != old_rect) full_redraw = true;
 
             // Forces a region rebuild when the cursor is inside but the current Region is empty,
             // which is the state OnShown leaves.
-            if (!full_redraw && new_rect.Contains(mousepoint) &&
-                Region.Equals(new Region(Rectangle.Empty), CreateGraphics()))
-                full_redraw = true;
+            if (!full_redraw && new_rect.Contains(mousepoint))
+                using (Region empty = new Region(Rectangle.Empty))
+                using (Graphics graphics = CreateGraphics())
+                    if (Region.Equals(empty, graphics))
+                        full_redraw = true;
 
             if (full_redraw) Region = reg;
 

@@ -220,7 +220,8 @@ namespace DockingWindows
             {
                 // A throwaway control provides a Graphics object for the theme part measurements
                 // below.
-                Graphics g = new Control().CreateGraphics();
+                Control control = new Control();
+                Graphics g = control.CreateGraphics();
 
                 // Each measurement is taken only if the theme defines that element. Otherwise the
                 // field keeps its default of zero, and no fallback number is used in that case.
@@ -244,6 +245,8 @@ namespace DockingWindows
                     // uses a negative X, meaning an offset measured back from the right edge.
                     CloseButtonOffset = staticRenderer.GetPoint(PointProperty.Offset);
                 }
+                g.Dispose();
+                control.Dispose();
             }
             else
             {
@@ -570,7 +573,7 @@ namespace DockingWindows
                     // rebuilt from the current dimensions each time a colour is assigned.
                     Brushes.ActiveCaption = new System.Drawing.Drawing2D.LinearGradientBrush(
                         new Rectangle(0, 0, 1, CaptionHeight - FrameThickness), value, gradientActiveCaption,
-                        System.Drawing.Drawing2D.LinearGradientMode.Horizontal);
+                        System.Drawing.Drawing2D.LinearGradientMode.Vertical);
                 }
             }
             public static Color InactiveCaption
@@ -584,7 +587,7 @@ namespace DockingWindows
                     inactiveCaption = value;
                     Brushes.InactiveCaption = new System.Drawing.Drawing2D.LinearGradientBrush(
                         new Rectangle(0, 0, 1, CaptionHeight - FrameThickness), value, gradientInactiveCaption,
-                        System.Drawing.Drawing2D.LinearGradientMode.Horizontal);
+                        System.Drawing.Drawing2D.LinearGradientMode.Vertical);
                 }
             }
             public static Color GradientActiveCaption
@@ -602,7 +605,7 @@ namespace DockingWindows
                     // until this setter replaces it.
                     Brushes.ActiveCaption = new System.Drawing.Drawing2D.LinearGradientBrush(
                         new Rectangle(0, 0, 1, CaptionHeight - FrameThickness), activeCaption, value,
-                        System.Drawing.Drawing2D.LinearGradientMode.Horizontal);
+                        System.Drawing.Drawing2D.LinearGradientMode.Vertical);
                 }
             }
             public static Color GradientInactiveCaption
@@ -618,7 +621,7 @@ namespace DockingWindows
                     // the brush from whichever setter ran last reflects both colours.
                     Brushes.InactiveCaption = new System.Drawing.Drawing2D.LinearGradientBrush(
                         new Rectangle(0, 0, 1, CaptionHeight - FrameThickness), inactiveCaption, value,
-                        System.Drawing.Drawing2D.LinearGradientMode.Horizontal);
+                        System.Drawing.Drawing2D.LinearGradientMode.Vertical);
                 }
             }
             public static Color ActiveCaptionText

@@ -136,7 +136,7 @@ namespace DockingWindows
 					break;
 				case DockStyle.Left:
 				case DockStyle.Right:
-					RectangleF vRectF = new RectangleF(0, 27, this.Width - 2, this.Height - 25);
+					RectangleF vRectF = new RectangleF(0, 27, this.Width - 2, this.Height - 28);
 					if (this.Font.Height <= vRectF.Height)
 						graph.DrawString(Text, this.Font, SystemBrushes.ControlText, vRectF, VerticalTextFormat);
 					break;

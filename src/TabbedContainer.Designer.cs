@@ -13,6 +13,10 @@ namespace DockingWindows {
             if (disposing && (components != null)) {
                 components.Dispose();
             }
+            if (disposing) {
+                DockingWindows.Settings.LanguageChanged -=
+                    new System.EventHandler(Settings_LanguageChanged);
+            }
             base.Dispose(disposing);
         }
 

@@ -102,6 +102,9 @@ namespace DockingWindows {
 		internal override void Fill() {
 			tabStrip.Controls.Clear();
 			pagesPanel.Controls.Clear();
+			foreach (DocTab oldTab in dockingPages.Values) {
+				oldTab.Dispose();
+			}
 			dockingPages.Clear();
 			for (int ind = 0; ind < windowSet.Count; ind++) {
 				DockingWindow win = windowSet[ind];
@@ -275,8 +278,9 @@ namespace DockingWindows {
 
 		void timer_Tick(object sender, EventArgs e) {
 			Timer t = sender as Timer;
-			// The timer is one-shot; it is switched off on its first tick.
+			// The timer is one-shot; it is switched off and disposed on its first tick.
 			t.Enabled = false;
+			t.Dispose();
 			if (autoHideTemp != null) {
 				autoHideTemp.STATE = AutoHideState.Hide;
 			}

@@ -99,8 +99,8 @@ namespace DockingWindows
 
 		protected override void OnValidate(Object value)
 		{
-			// The type check is exact, so subclasses of DockingWindow are rejected.
-			if (value.GetType() != typeof(DockingWindow))
+			// Subclasses of DockingWindow are accepted as well.
+			if (!(value is DockingWindow))
 			{
 				throw new System.ArgumentException("value must be of type DockingWindow.", "value");
 			}

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -9,21 +10,34 @@ namespace DockingWindows.Tests
 	public class FloatingTests
 	{
 		/// <summary>
-		/// Presses the caption of a floating container, drags it to a point of the screen and
-		/// releases it there.
+		/// Presses the caption of a floating container, drags it over points of the screen and
+		/// releases it at the last one.
 		/// </summary>
-		private static void DragTo(Caption caption, Point screen)
+		private static void DragTo(Caption caption, params Point[] screens)
 		{
 			Host.Raise(caption, "OnMouseDown", Host.Left(20, 5));
-			for (int i = 0; i < 2; i++)
+			foreach (Point screen in screens)
 			{
-				Point local = caption.PointToClient(screen);
-				Host.Raise(caption, "OnMouseMove", Host.Left(local.X, local.Y, 0));
-				Host.Pump();
+				for (int i = 0; i < 2; i++)
+				{
+					Point local = caption.PointToClient(screen);
+					Host.Raise(caption, "OnMouseMove", Host.Left(local.X, local.Y, 0));
+					Host.Pump();
+				}
 			}
-			Point end = caption.PointToClient(screen);
+			Point end = caption.PointToClient(screens[screens.Length - 1]);
 			Host.Raise(caption, "OnMouseUp", Host.Left(end.X, end.Y));
 			Host.Pump();
+		}
+
+		/// <summary>
+		/// Double-clicks the tab of a page, whose first click checks it.
+		/// </summary>
+		private static void TearOff(DockableContainer container, DockingWindow window)
+		{
+			Tab tab = Host.TabOf<Tab>(container.tabsPanel, window);
+			Host.Raise(tab, "OnMouseDown", Host.Left(10, 5));
+			Host.Raise(tab, "OnMouseDoubleClick", Host.Left(10, 5, 2));
 		}
 
 		private static Point CenterOf(Control control)
@@ -47,10 +61,15 @@ namespace DockingWindows.Tests
 				Assert.Same(host.Dockable.SplitContainer, host.Central.Controls[0]);
 				Assert.Equal(DockStyle.Left, host.Dockable.DockToPrev);
 
-				// The right edge pointer docks at the right of the whole central panel.
+				// Leaving the central panel after passing over a pointer docks nothing.
 				Host.Raise(caption, "OnMouseDoubleClick", Host.Left(20, 5, 2));
 				Rectangle central = host.Central.RectangleToScreen(host.Central.ClientRectangle);
-				DragTo(caption, new Point(central.Right - 29, central.Y + central.Height / 2));
+				Point rightPointer = new Point(central.Right - 29, central.Y + central.Height / 2);
+				DragTo(caption, rightPointer, new Point(central.Right + 5, rightPointer.Y));
+				Assert.True(host.Dockable.DockableForm.Visible);
+
+				// The right edge pointer docks at the right of the whole central panel.
+				DragTo(caption, rightPointer);
 				Assert.Null(host.Dockable.DockableForm);
 				Assert.False(host.Central.PointersForm.Visible);
 				Assert.Same(host.Dockable.SplitContainer, host.Central.Controls[0]);
@@ -71,6 +90,21 @@ namespace DockingWindows.Tests
 				Assert.Equal(3, host.Output.Items.Count);
 				Assert.Same(host.Output, host.Tool2.Parent.Parent);
 				Assert.False(host.Central.Items.Contains(host.Dockable));
+
+				// The next drag over the same container previews and merges its present pages.
+				TearOff(host.Output, host.Tool2);
+				DockableContainer torn = (DockableContainer)host.Tool2.Parent.Parent;
+				DragTo(torn.caption1, CenterOf(host.Output));
+				Assert.Equal(new object[] { host.Out1, host.Tool1, host.Tool2 }, host.Output.Items.Cast<object>());
+
+				// Over the centre of the documents nothing takes the pages: the container floats on
+				// and its close button hides them.
+				TearOff(host.Output, host.Tool2);
+				torn = (DockableContainer)host.Tool2.Parent.Parent;
+				DragTo(torn.caption1, CenterOf(host.Tabbed));
+				Assert.True(torn.DockableForm.Visible);
+				Host.Raise(torn.caption1, "OnMouseClick", Host.Left(torn.caption1.Width - 9, 7));
+				Assert.Equal(DockingWindow.State.Hide, host.Tool2.STATE);
 			}
 		}
 

@@ -61,6 +61,13 @@ namespace DockingWindows.Tests
 			Assert.Throws<InvalidOperationException>(() => split.Panel1.Controls.Add(new TabbedContainer()));
 			Assert.Throws<ArgumentException>(() => new AutoHidePage().Controls.Add(new Button()));
 			Assert.Throws<ArgumentException>(() => new AutoHideContainer().Controls.Add(Host.Window("W")));
+			// A window of a class derived from DockingWindow is taken as one.
+			new WindowSet().Add(new ToolWindow());
+			new AutoHidePage().Controls.Add(new ToolWindow());
+		}
+
+		private class ToolWindow : DockingWindow
+		{
 		}
 
 		private static Type[] NewItemTypes(object editor)
