@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Windows.Forms.VisualStyles;
 using System.Drawing;
-using System.Runtime.Remoting.Contexts;
 
 namespace DockingWindows
 {
@@ -276,12 +275,12 @@ namespace DockingWindows
 				// For strips on the left or right the text starts at Width minus the window width;
 				// the text box is Width - 52 wide so it stops before the buttons at Width - 51.
 				Rectangle rectText = new Rectangle(this.Width - dockingWindow.Width, 0,
-					this.Width - 52, 17);
+					this.Width - 52, Settings.DockingWindowCaptionHeight);
 				// если строка расположена сверху или снизу, то текст начинается с левого края
 				if (split.DockToPanel == DockStyle.Top || split.DockToPanel == DockStyle.Bottom)
 				{
 					// Strips at the top or bottom place the text at the left edge instead.
-					rectText = new Rectangle(0, 0, this.Width - 52, 17);
+					rectText = new Rectangle(0, 0, this.Width - 52, Settings.DockingWindowCaptionHeight);
 				}
 				// Buttons are 16x15 and laid right to left; with Width 200 they span x 149-164
 				// (position), 165-180 (auto-hide) and 183-198 (close). The same rectangles are
@@ -293,7 +292,7 @@ namespace DockingWindows
 				{
 					// With an icon the text starts at 20 and is Width - 72 wide, so it still ends
 					// at Width - 52 just before the position button.
-					rectText = new Rectangle(20, 0, this.Width - 72, 17);
+					rectText = new Rectangle(20, 0, this.Width - 72, Settings.DockingWindowCaptionHeight);
 					Rectangle rectIcon = new Rectangle(1, 1, 16, 16);
 					// Icon space is reserved even when ICON is null, keeping text alignment the
 					// same.
@@ -355,7 +354,7 @@ namespace DockingWindows
 					rectCaption.Top, rectCaption.Right - 1, rectCaption.Bottom - 1);
 				// Same button geometry as the auto-hide branch; the text width again stops just
 				// before the position button.
-				Rectangle rectText = new Rectangle(0, 0, this.Width - 52, 17);
+				Rectangle rectText = new Rectangle(0, 0, this.Width - 52, Settings.DockingWindowCaptionHeight);
 				Rectangle rectPosition = new Rectangle(this.Width - 51, 0, 16, 15);
 				Rectangle rectAutoHide = new Rectangle(this.Width - 35, 0, 16, 15);
 				Rectangle rectClose = new Rectangle(this.Width - 17, 0, 16, 15);
@@ -365,7 +364,7 @@ namespace DockingWindows
 				{
 					if (currentDockingWindow.IsIconDrawInCaption)
 					{
-						rectText = new Rectangle(20, 0, this.Width - 72, 17);
+						rectText = new Rectangle(20, 0, this.Width - 72, Settings.DockingWindowCaptionHeight);
 						Rectangle rectIcon = new Rectangle(1, 1, 16, 16);
 						if (currentDockingWindow.ICON != null)
 							g.DrawIcon(currentDockingWindow.ICON, rectIcon);
@@ -444,10 +443,10 @@ namespace DockingWindows
 					// Close button position relative to the right edge; OnMouseDown, OnMouseMove,
 					// OnMouseLeave and OnMouseClick rebuild this same rectangle for hit testing,
 					// so all must agree.
-					Rectangle rectDrawping = new Rectangle(this.Width + closeButtonOffset.X - captionTextIndent + frameThickness,
+					Rectangle rectCloseButton = new Rectangle(this.Width + closeButtonOffset.X - captionTextIndent + frameThickness,
 						closeButtonOffset.Y - frameThickness, closeButtonSize.Width, closeButtonSize.Height);
 
-					this.Renderer.DrawBackground(g, rectDrawping);
+					this.Renderer.DrawBackground(g, rectCloseButton);
 				}
 			}
 			// Рисуем при отключенном XP
@@ -888,14 +887,13 @@ namespace DockingWindows
 			// определяется положение курсора и которой кнопкой закрывается
 			if (this.isParentAutoHide)
 			{
-				// Auto-hide mode: release over a button triggers it; the hit rectangles below are
-				// auto-hide (Width - 35) and close (Width - 17), whatever the variable names.
+				// Auto-hide mode: release over a button triggers it.
 				this.ButtonStatesUpdate(e.Location, e.Button == MouseButtons.Left, false);
 				if (e.Button == MouseButtons.Left)
 				{
 					Rectangle rectClose = new Rectangle(this.Width - 17, 0, 16, 15);
-					Rectangle rectCaption = new Rectangle(this.Width - 35, 0, 16, 15);
-					if (rectCaption.Contains(e.Location))
+					Rectangle rectAutoHide = new Rectangle(this.Width - 35, 0, 16, 15);
+					if (rectAutoHide.Contains(e.Location))
 					{
 						this.autoHidePage.autoHideSplit.ActiveContainerToDockable();
 					}
@@ -916,16 +914,14 @@ namespace DockingWindows
 				// кнопка для закрепляемого
 				if (e.Button == MouseButtons.Left)
 				{
-					// By offset, Width - 35 is the auto-hide button and Width - 17 the close
-					// button; the actions below follow the offsets, not the variable names.
-					Rectangle rectClose = new Rectangle(this.Width - 35, 0, 16, 15);
-					Rectangle rectCaption = new Rectangle(this.Width - 17, 0, 16, 15);
+					Rectangle rectAutoHide = new Rectangle(this.Width - 35, 0, 16, 15);
+					Rectangle rectClose = new Rectangle(this.Width - 17, 0, 16, 15);
 					// положение курсора при отпускании левой кнопки мыши
-					if (rectClose.Contains(e.Location))
+					if (rectAutoHide.Contains(e.Location))
 					{
 						this.dockableContainer.ContainerToAutoHide();	// в сворачивающееся
 					}
-					else if (rectCaption.Contains(e.Location))
+					else if (rectClose.Contains(e.Location))
 					{
 						this.dockableContainer.HideActiveWindow(false);	// скрытие
 					}
