@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections;
 using System.Windows.Forms;
 using System.Drawing;
-using System.Globalization;
 
 namespace DockingWindows
 {
@@ -220,7 +219,7 @@ namespace DockingWindows
 				// Returns the first container in set order that holds focus, or null if none does.
 				for (int i = 0; i < containerSet.Count; i++)
 				{
-					if (containerSet[i].ContainsFocus) return containerSet[i]; ;
+					if (containerSet[i].ContainsFocus) return containerSet[i];
 				}
 				return null;
 			}
@@ -246,7 +245,6 @@ namespace DockingWindows
 		{
 			InitializeComponent();
 			areaForm.Init(this);
-			IFormatProvider ruUserCulture = System.Globalization.CultureInfo.CurrentCulture;
 		}
 
 		/// <summary>

@@ -151,12 +151,12 @@ namespace DockingWindows
 						}
 						else
 						{
-							HideContainer autoHideSplit = parent as HideContainer;
-							if (autoHideSplit != null)
+							HideContainer hideContainer = parent as HideContainer;
+							if (hideContainer != null)
 							{
-								foreach (DockingWindow autoHidePage in autoHideSplit.Keys)
+								foreach (DockingWindow window in hideContainer.Keys)
 								{
-									list.Add(autoHidePage);
+									list.Add(window);
 								}
 							}
 						}
@@ -231,16 +231,16 @@ namespace DockingWindows
 				switch (autoHideContainer.DockToPanel)
 				{
 					case DockStyle.Left:
-						this.autoHideStripLeft.Items.Add(container as AutoHideContainer);
+						this.autoHideStripLeft.Items.Add(autoHideContainer);
 						break;
 					case DockStyle.Right:
-						this.autoHideStripRight.Items.Add(container as AutoHideContainer);
+						this.autoHideStripRight.Items.Add(autoHideContainer);
 						break;
 					case DockStyle.Top:
-						this.autoHideStripTop.Items.Add(container as AutoHideContainer);
+						this.autoHideStripTop.Items.Add(autoHideContainer);
 						break;
 					case DockStyle.Bottom:
-						this.autoHideStripBottom.Items.Add(container as AutoHideContainer);
+						this.autoHideStripBottom.Items.Add(autoHideContainer);
 						break;
 				}
 			}
@@ -367,7 +367,6 @@ namespace DockingWindows
 					floatingForm.BringToFront();
 					break;
 				case DockingWindow.State.Hide:
-					HideContainer hideContainer = this.hideContainer;
 					if (!hideContainer.ContainsKey(window)) break;
 
 					HideWindowInfo hideWindowInfo = hideContainer[window];
@@ -451,18 +450,18 @@ namespace DockingWindows
 								}
 							}
 
-							DockableContainer dockableForm = new DockableContainer();
-							dockableForm.Items.Add(window);
-							dockableForm.DockToPrev = hideWindowInfo.DockToPrev;
+							DockableContainer container = new DockableContainer();
+							container.Items.Add(window);
+							container.DockToPrev = hideWindowInfo.DockToPrev;
 							// The previous container is kept only while it is still registered in
 							// Items; otherwise the new container docks without a reference.
 							if (this.Items.Contains(hideWindowInfo.PrevDock))
 							{
-								dockableForm.PrevContainer = hideWindowInfo.PrevDock;
+								container.PrevContainer = hideWindowInfo.PrevDock;
 							}
 							else
 							{
-								dockableForm.PrevContainer = null;
+								container.PrevContainer = null;
 							}
 
 							hideContainer.Remove(window);
@@ -471,7 +470,7 @@ namespace DockingWindows
 							// the placement itself.
 							if (hideWindowInfo.Bounds.Location.IsEmpty)
 							{
-								this.centralPanel.AddContainer(dockableForm, true);
+								this.centralPanel.AddContainer(container, true);
 							}
 							else
 							{
