@@ -15,7 +15,7 @@ namespace DockingWindows
 
 			// This call is required by the Windows.Forms Designer.
 			InitializeComponent();
-			tabsPanel.SizeChanged	+= new EventHandler(panel2_SizeChanged);
+			tabsPanel.SizeChanged	+= new EventHandler(tabsPanel_SizeChanged);
 			
 			// Initialization caption
 			caption1 = new Caption(false, this);
@@ -41,7 +41,7 @@ namespace DockingWindows
 
 			// Created and subscrive
 			for(int i = 0; i < windowSet.Count; i++) {
-				DockingWindow window	= (DockingWindow) windowSet[i];
+				DockingWindow window	= windowSet[i];
 				Tab tabPage				= new Tab(window, DockStyle.Top);
 
 				window.STATE		= DockingWindow.State.Dockable;
@@ -63,7 +63,7 @@ namespace DockingWindows
 				tabsPanel.Visible = false;
 			}
 			foreach(DockingWindow window in dockingPages.Keys) {
-				Tab tabPage				= ((Tab) dockingPages[window]);
+				Tab tabPage				= dockingPages[window];
 
 				// Pages start hidden; the CheckedPage setter makes one visible.
 				window.Visible			= false;
@@ -97,8 +97,8 @@ namespace DockingWindows
 			// The tab strip is shown only for two or more pages; with one page the page area takes
 			// the full height under the caption.
 			if(dockingPages.Count > 1) {
-				pagesPanel.Bounds	= new Rectangle(0,		countvert,		width, height  - countvert - panel2height);
-				tabsPanel.Bounds	= new Rectangle(0, height - panel2height,	width, panel2height);
+				pagesPanel.Bounds	= new Rectangle(0,		countvert,		width, height  - countvert - tabsPanelHeight);
+				tabsPanel.Bounds	= new Rectangle(0, height - tabsPanelHeight,	width, tabsPanelHeight);
 				tabsPanel.Visible	= true;
 			} else {
 				pagesPanel.Bounds	= new Rectangle(0,		countvert,		width, height - countvert);
@@ -112,7 +112,7 @@ namespace DockingWindows
 			}
 		}
 		// Monitors panel size
-		private		void	panel2_SizeChanged(object sender, EventArgs e) {
+		private		void	tabsPanel_SizeChanged(object sender, EventArgs e) {
 			AdjustTabBounds();
 		}
 		// Calculates the width of Tab
@@ -207,7 +207,7 @@ namespace DockingWindows
 				checkedPage = value;
 
 				foreach(DockingWindow window in dockingPages.Keys) {
-					Tab t = (Tab) dockingPages[window];
+					Tab t = dockingPages[window];
 					
 					bool b = false;
 
@@ -473,12 +473,12 @@ namespace DockingWindows
 								pagesPanel.Controls.Clear();
 
 								for(int i = 0; i < windowSet.Count; i++) {
-									DockingWindow window	= (DockingWindow)windowSet[i];
+									DockingWindow window	= windowSet[i];
 									dockable.Items.Insert(position + i, window);
 								}
 								dockable.Fill();
 								dockable.AdjustBounds();
-								dockable.CheckedPage = (DockingWindow)dockable.Items[0];
+								dockable.CheckedPage = dockable.Items[0];
 							} else {
 								dform.DockableContainer = this;
 								dform.Show(centralPanel);
@@ -782,15 +782,15 @@ namespace DockingWindows
 							drag.Size		= new Size((int)(centralPanel.Width * SplitContainer.Panel1Part * 1.5),
 														 centralPanel.Height);
 						}
-						Point p				= new Point(tp.X - drag.Width/4, tp.Y - 10);
-						drag.Location		= p;
+						drag.Location		= new Point(tp.X - drag.Width/4, tp.Y - 10);
 						drag.Show(centralPanel);
 						// Press the left button on the new caption to continue dragging
 						long lparam			= 0x000A0000 + drag.Width/4;
 						// 0x0201 is the Win32 left-button-down message and wParam 1 marks the left
 						// button as held. Sending it to the new caption hands the ongoing drag to
-						// the new container without a second click. Changing the offsets on line
-						// 738 without changing lparam makes the form jump under the cursor.
+						// the new container without a second click. Changing the offsets of
+						// drag.Location above without changing lparam makes the form jump under the
+						// cursor.
 						SendMessage(container.caption1.Handle, 0x0201, 1, (IntPtr)lparam);
 					}
 				}
@@ -840,8 +840,7 @@ namespace DockingWindows
 					dragForm.Size	= new Size((int)(centralPanel.Width * SplitContainer.Panel1Part * 1.5),
 												  centralPanel.Height);
 				}
-				Point thePoint      = new Point(virtualMousePoint.X - dragForm.Width/4, virtualMousePoint.Y - 10);
-				dragForm.Location	= thePoint;
+				dragForm.Location	= new Point(virtualMousePoint.X - dragForm.Width/4, virtualMousePoint.Y - 10);
 				dragForm.Show(centralPanel);
 
 			}
@@ -879,7 +878,7 @@ namespace DockingWindows
 
 	#endregion
 		// The state of the container
-		private	static		int				 panel2height	= 20;
+		private	static		int				 tabsPanelHeight	= 20;
 		private				DockingWindow	 checkedPage	= null;
 		internal			DockableForm     dockableForm	= null; // = associated form
 		//Saves Temp AutohidePanel
