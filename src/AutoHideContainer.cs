@@ -169,9 +169,9 @@ namespace DockingWindows
             
             Size tabSize = this.CentralPanel.dockPanel.Size;
 			if (AhStripDock == DockStyle.Top || AhStripDock == DockStyle.Bottom)
-				tabSize = new Size (tabSize.Width, (int)((double)this.Panel1Part*(double)tabSize.Height));
+				tabSize = new Size (tabSize.Width, (int)(this.Panel1Part*tabSize.Height));
 			else
-				tabSize = new Size ((int)((double)this.Panel1Part*(double)tabSize.Width), tabSize.Height);
+				tabSize = new Size ((int)(this.Panel1Part*tabSize.Width), tabSize.Height);
             
 			for (int i = 0; i < windowSet.Count; i++)
 			{
@@ -244,11 +244,10 @@ namespace DockingWindows
 			DockableContainer container = this.CreateDockableContainer();
 			for (int i = 0; i < this.windowSet.Count; i++)
 			{
-				DockingWindow aP = windowSet[ i ];
-				container.Items.Add (aP);
+				container.Items.Add (windowSet[ i ]);
 			}
 			// Needed because cPanel.AddContainer() uses Name.
-			container.Name = this.Name; // necessary, because cPanel.AddContainer() uses Name.
+			container.Name = this.Name;
 			// The CentralPanel reference is read into cPanel first because RemoveFromAutoHideStrip
 			// sets it to null.
 			this.RemoveFromAutoHideStrip();
@@ -339,13 +338,13 @@ namespace DockingWindows
 			if (autoHideStrip.Items.Count == 0)
 			{
 				autoHideStrip.Visible = false;
-				int Width = autoHideStrip.dockPanel.Width;
+				int width = autoHideStrip.dockPanel.Width;
 				// Changing the dock panel width by one pixel and restoring it forces a relayout
 				// once the strip is hidden; if the width cannot grow, the restore is skipped
 				// because nothing changed.
 				autoHideStrip.dockPanel.Width = autoHideStrip.dockPanel.Width + 1;
-				if (autoHideStrip.dockPanel.Width != Width)
-					autoHideStrip.dockPanel.Width = Width;
+				if (autoHideStrip.dockPanel.Width != width)
+					autoHideStrip.dockPanel.Width = width;
 			}
 		}
 
@@ -408,9 +407,6 @@ namespace DockingWindows
 
 		private void tab_LostFocus(object sender, EventArgs e)
 		{
-			Tab tab = sender as Tab;
-			DockingWindow window = tab.DockingWindow;
-
 			// Focus moving between the strip and the split does not hide the window.
 			bool containerIsFocused = (autoHideStrip.ContainsFocus || autoHideStrip.autoHideSplit.ContainsFocus);
 			if (!containerIsFocused)
