@@ -413,9 +413,9 @@ namespace DockingWindows
 					// Casting each to short keeps negative coordinates on monitors left of or
 					// above the primary one.
 					long n = (long)m.LParam;
-					int a = (short)(n & 0xFFFF);
-					int b = (short)((n >> 16) & 0xFFFF);
-					Point point = new Point(a, b);
+					int x = (short)(n & 0xFFFF);
+					int y = (short)((n >> 16) & 0xFFFF);
+					Point point = new Point(x, y);
 					Rectangle rectangleClose = new Rectangle(
 							this.Right + closeButtonOffset.X - captionTextIndent, this.Top + closeButtonOffset.Y,
 							closeButtonSize.Width, closeButtonSize.Height);

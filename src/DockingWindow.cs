@@ -52,7 +52,7 @@ namespace DockingWindows
 			}
 		} // DockingWindowDesigner class
 
-		private Icon Icon;
+		private Icon icon;
 		private bool isIconDrawInCaption = false;
 		public bool IsIconDrawInCaption
 		{
@@ -112,8 +112,8 @@ namespace DockingWindows
 		/// </summary>
 		public Icon ICON
 		{
-			get { return Icon; }
-			set { Icon = value; }
+			get { return icon; }
+			set { icon = value; }
 		}
 
 		/// <summary>

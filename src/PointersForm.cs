@@ -335,7 +335,7 @@ namespace DockingWindows
             
             if (new_rect.Contains(mousepoint))
             {
-                DockContainer intMouseCont = mouseContainer;
+                DockContainer oldMouseCont = mouseContainer;
                 mouseContainer = null;
                 Rectangle mcrect;
                 foreach (DockContainer dc in Containers)
@@ -349,7 +349,7 @@ namespace DockingWindows
 
                 // Target tabs are rebuilt only when the container under the cursor changes, so
                 // their sizes persist while the cursor stays over the same container.
-                if (mouseContainer != intMouseCont)
+                if (mouseContainer != oldMouseCont)
                 {
                     if (mouseContainer != null)
                     {

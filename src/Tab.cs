@@ -15,7 +15,7 @@ namespace DockingWindows
 		private const int pointsCountInWing = 21;
 		
 		private DockingWindow dockingWindow;
-		private Icon Icon;
+		private Icon icon;
 		private DockStyle dockStyle;
 		private bool isChecked;
 		#endregion
@@ -89,13 +89,13 @@ namespace DockingWindows
 			this.dockingWindow = page;
 			this.Name = page.Text + "Tab";
 			this.Text = page.Text;
-			this.Icon = page.ICON;
+			this.icon = page.ICON;
 			// Fill and None have no edge of their own, so they are drawn as top tabs.
 			if (dockstyle == DockStyle.Fill || dockstyle == DockStyle.None)
 				dockstyle = DockStyle.Top;
 			// Side tabs show the icon turned a quarter turn to match the vertical text.
 			if (dockstyle == DockStyle.Left || dockstyle == DockStyle.Right)
-				this.Icon = RotateFlipIcon(this.Icon, RotateFlipType.Rotate90FlipNone);
+				this.icon = RotateFlipIcon(this.icon, RotateFlipType.Rotate90FlipNone);
 			this.dockStyle = dockstyle;
 			// Called after dockStyle is set, because the size it picks depends on it.
 			this.MakeMaxSize();
@@ -108,20 +108,20 @@ namespace DockingWindows
 			// back colour instead.
 			if (!this.isChecked && Application.RenderWithVisualStyles)
 				ControlPaint.DrawButton(graph, -1, -1, this.Width + 2, this.Height + 2, ButtonState.All);
-			if (this.Icon != null)
+			if (this.icon != null)
 				switch (this.dockStyle)
 				{
 					case DockStyle.Top:
-						graph.DrawIcon(this.Icon, 10, 1);
+						graph.DrawIcon(this.icon, 10, 1);
 						break;
 					case DockStyle.Bottom:
-						graph.DrawIcon(this.Icon, 10, 3);
+						graph.DrawIcon(this.icon, 10, 3);
 						break;
 					case DockStyle.Left:
-						graph.DrawIcon(this.Icon, 1, 10);
+						graph.DrawIcon(this.icon, 1, 10);
 						break;
 					case DockStyle.Right:
-						graph.DrawIcon(this.Icon, 3, 10);
+						graph.DrawIcon(this.icon, 3, 10);
 						break;
 				}
 			switch (this.dockStyle)
