@@ -137,8 +137,7 @@ namespace DockingWindows
 				if(maxWidthTab != null) {
 					maxWidthTab.Width -= 1;
 				}
-				// Calculating the total width of all the external tabs - 6 represents white the area, 
-				//		where the area of using two tab 
+				// Total width, each tab counted without the wing it shares with its neighbour
 				width		= 0;
 
 				foreach(Tab tabPage in dockingPages.Values) {
@@ -368,11 +367,8 @@ namespace DockingWindows
 		internal	void	ShowDockableForm(int dx, int dy) {
 			Point p			= this.PointToScreen(Point.Empty);
 			
-			// Controls dx and dy where day form of the form as shifting the	cursor
-			// Use delta controls, calculated from the initial cursor and its current position
-			// p.x + dx and p.y + dy - initial position of the cursor on the header
-			// so that the cursor after the move again over the caption
-			//Setting the location of the form
+			// dx and dy are the cursor's move since the press on the caption; added to the
+			// container's screen position p, they keep the caption under the cursor
 			//--------------------Location скоректирована относительно TabControl
 			RemoveFromCentralPanel();
 			
@@ -386,7 +382,8 @@ namespace DockingWindows
 				drag.Location  =	new Point(drag.Left + dx, drag.Top + dy);
 			}
 			
-			// Resizing container where where where the case of overlapping
+			// Across its docking side the form spans the central panel; along it, 1.5 times the
+			// container's share
 			if(DockToPrev == DockStyle.Top || DockToPrev == DockStyle.Bottom) {
 				drag.Size		= new Size(	   centralPanel.Width, 
 										(int)(centralPanel.Height * SplitContainer.Panel1Part * 1.5));

@@ -198,7 +198,7 @@ namespace DockingWindows
 			{
 				splitter1.Visible = false;
 				panel2.Visible = false;					
-				// A zero ratio marks panel2 as unused. This is the test used at 1048 and in
+				// A zero ratio marks panel2 as unused. This is the test used above and in
 				// OnSizeChanged.
 				panel2.PartOfParent = 0;
 				p1r = new Rectangle(0, 0, width, height);

@@ -142,8 +142,8 @@ namespace DockingWindows {
 				return;
 			}
 			this.Bounds = new Rectangle(x, y, width, height);
-			// This leaves a 2-pixel frame for OnPaint. With tabHeight 20 and height 200, the strip
-			// spans y 2 to 23 and the pages panel starts at 23 with height 175, so it ends at 198.
+			// This leaves a 2-pixel frame for OnPaint. With tabHeight 17 and height 200, the strip
+			// spans y 2 to 20 and the pages panel starts at 20 with height 178, so it ends at 198.
 			tabStrip.Bounds = new Rectangle(2, 2, width - 4, tabHeight + 1);
 			pagesPanel.Bounds = new Rectangle(2, tabHeight + 3,
 				width - 4, height - tabHeight - 5);
