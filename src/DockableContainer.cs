@@ -768,6 +768,9 @@ namespace DockingWindows
 						panel.dockPanel.hideContainer.Remove(window);
 						container.Items.Add(window);
 						panel.Items.Add(container);
+						for(int i = 0; i < panel.Items.Count; i++) {
+							panel.Items[i].SaveDocking();
+						}
 				
 						DockableForm drag	= container.ThisForm;
 						drag.DockableContainer= container;
@@ -827,6 +830,9 @@ namespace DockingWindows
 				panel.dockPanel.hideContainer.Remove(window);
 				container.Items.Add(window);
 				panel.Items.Add(container);
+				for(int i = 0; i < panel.Items.Count; i++) {
+					panel.Items[i].SaveDocking();
+				}
 				DockableForm dragForm	= container.ThisForm;
 				dragForm.DockableContainer= container;
 

@@ -62,10 +62,30 @@ namespace DockingWindows.Tests
 				Assert.DoesNotContain(host.Tool2, host.Panel.hideContainer.Keys);
 
 				host.Dockable.AddWindow(host.Out1);
+				DockContainer[] others = new DockContainer[host.Central.Items.Count];
+				DockContainer[] prevs = new DockContainer[others.Length];
+				DockStyle[] docks = new DockStyle[others.Length];
+				for (int i = 0; i < others.Length; i++)
+				{
+					others[i] = host.Central.Items[i];
+					prevs[i] = others[i].PrevContainer;
+					docks[i] = others[i].DockToPrev;
+				}
 				Host.Raise(Host.TabOf<Tab>(host.Dockable.tabsPanel, host.Out1), "OnMouseDoubleClick", Host.Left(10, 5, 2));
 				Host.Pump();
-				Assert.NotNull(((DockableContainer)host.Out1.Parent.Parent).DockableForm);
+				DockableContainer outTorn = (DockableContainer)host.Out1.Parent.Parent;
+				Assert.NotNull(outTorn.DockableForm);
 				Assert.Single(host.Dockable.Items);
+
+				// Docking the torn-off page back by a double-click leaves the others' docking as it was.
+				Host.Raise(outTorn.caption1, "OnMouseDoubleClick", Host.Left(20, 5, 2));
+				Host.Pump();
+				Assert.Null(outTorn.DockableForm);
+				for (int i = 0; i < others.Length; i++)
+				{
+					Assert.Same(prevs[i], others[i].PrevContainer);
+					Assert.Equal(docks[i], others[i].DockToPrev);
+				}
 			}
 		}
 
